@@ -1,0 +1,8 @@
+/*
+ * An empty component with no behaviour of its own.
+ */
+using UnityEngine;
+
+public class TestSoundManager : MonoBehaviour
+{
+}
