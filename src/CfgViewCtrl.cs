@@ -1,4 +1,3 @@
-using DalleVik.UI;
 using UnityEngine;
 
 public class CfgViewCtrl : BaseCtrl

@@ -6,6 +6,7 @@
 /// </summary>
 public enum Eu_PlayerData
 {
+    None = -1,
     CurrentGameState = 0,
     PalyerCoin = 1,
     EquipSkill1 = 2,
@@ -53,6 +54,7 @@ public enum Eu_SkillFireType
 /// </summary>
 public enum Eu_SkillName
 {
+    None = -1,
     Arrow = 0,
     Fire = 1,
     Laser = 2,
@@ -126,6 +128,11 @@ public enum Eu_Text
     Difficulty = 21,
     Easy = 22,
     Normal = 23
+}
+
+public enum Eu_GameState
+{
+    Study = 0
 }
 
 public enum Eu_ViewName

@@ -46,7 +46,7 @@ public class GameLoader : MonoBehaviour
         if (n == 0)
         {
             PlayerData.Instance.PlayerDataSetValue(Eu_PlayerData.EquipSkill1, (int)Eu_SkillName.Fire);
-            PlayerData.Instance.PlayerDataSetValue(Eu_PlayerData.EquipSkill2, (int)Eu_SkillName.Pistol);
+            PlayerData.Instance.PlayerDataSetValue(Eu_PlayerData.EquipSkill2, (int)Eu_SkillName.RockSpine);
         }
         unlock_skills = ConfigManager.Instance.GetUnlockSkills(false);
         ViewManager.Open(Eu_ViewName.MenuView);
@@ -177,7 +177,7 @@ public class GameLoader : MonoBehaviour
         if(PlayerData.Instance.GetPlayerData(Eu_PlayerData.CurrentGameState) == 0)
         {
             PlayerData.Instance.PlayerDataSetValue(Eu_PlayerData.EquipSkill1, (int)Eu_SkillName.Fire);
-            PlayerData.Instance.PlayerDataSetValue(Eu_PlayerData.EquipSkill2, (int)Eu_SkillName.Pistol);
+            PlayerData.Instance.PlayerDataSetValue(Eu_PlayerData.EquipSkill2, (int)Eu_SkillName.RockSpine);
             SpawnManager.Instance.State1();
         }
         else

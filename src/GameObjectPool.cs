@@ -43,7 +43,7 @@ public class GameObjectPool : MonoBehaviour
 
     public Sprite GetSkillBackGroundIcon(Eu_SkillName id)
     {
-        if (id <= Eu_SkillName.SwordBuster_100MP)
+        if (id <= Eu_SkillName.ShuRiKen)
         {
             return SkillBackGroundIcon[0];
         }

@@ -1,4 +1,3 @@
-using DalleVik.Skill;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +17,7 @@ public class MainView : BaseView
     {
         if(id == 0)
         {
-            return ImmediateSkillBar.GetItem(2).transform.position;
+            return ImmediateSkillBar.GetItem(0).transform.position;
         }
         else if(id == 1)
         {
@@ -79,7 +78,7 @@ public class MainView : BaseView
     public void GetSkill(Eu_SkillName name)
     {
         var fire_type = ConfigManager.Instance.GetSkillFireType(name);
-        if(fire_type == Eu_SkillFireType.BySelf)
+        if(fire_type == Eu_SkillFireType.Appoint)
         {
             this.AppointSkillBar.AddSkill(name);
         }

@@ -24,7 +24,7 @@ public class MainViewCtrl : BaseCtrl
 
     public void GetSkill(Eu_SkillName name)
     {
-        if(name == Eu_SkillName.Normal || name == Eu_SkillName.WallHP)
+        if(name == Eu_SkillName.Arrow || name == Eu_SkillName.WallHP)
         {
             Debug.LogError("拾取到了普通攻击和占位值");
             return;

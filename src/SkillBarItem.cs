@@ -86,7 +86,7 @@ public class SkillBarItem : MonoBehaviour, IPointerDownHandler, IPointerClickHan
         if (!interactable) {
             return;
         }
-        if (number > 0 && fire_type == Eu_SkillFireType.WaitTouch) {
+        if (number > 0 && fire_type == Eu_SkillFireType.Appoint) {
             if (Tower.Instance.UseSkill(SkillName)) {
                 SoundManager.Instance.PlayClip(Eu_SoundEff.UI_Upgrade);
                 if ((Eu_GameState)PlayerData.Instance.GetPlayerData(Eu_PlayerData.CurrentGameState) != Eu_GameState.Study) {

@@ -6,7 +6,6 @@
  * one entry per sound value.
  */
 using UnityEngine;
-using UnityEngine.Audio;
 using System.Collections.Generic;
 using System;
 

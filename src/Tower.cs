@@ -1,13 +1,7 @@
-using DalleVik.GamePlay;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using System;
-using DalleVik.UI;
-using DalleVik.Skill;
-using DalleVik.Audio;
-using DalleVik.Input;
 
 public class Tower : MonoBehaviour
 {
