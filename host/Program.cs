@@ -120,6 +120,9 @@ public static class Program
         var text = t.GetComponent<Text>();
         if (text != null)
             sb.Append(" text \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
+        var image = t.GetComponent<Image>();
+        if (image != null && image.sprite != null)
+            sb.Append(" sprite ").Append(image.sprite.name);
         var slider = t.GetComponent<Slider>();
         if (slider != null)
             sb.Append(F(" value {0:0.##}", slider.value));

@@ -413,10 +413,12 @@ public static class SceneBuilder
         v.VolumeText = Txt("VolumeText", normal, 60, 240, 160, 40, "");
         Txt("DifficultyLabel", normal, -250, 10, 160, 40, "", Eu_Text.Difficulty);
         v.DToggle = new Toggle[2];
+        var group = normal.gameObject.AddComponent<ToggleGroup>();
         for (int i = 0; i < 2; i++)
         {
             var img = Img(i == 0 ? "EasyToggle" : "NormalToggle", normal, -20 + i * 200, 10, 160, 50);
             var tg = img.gameObject.AddComponent<MyToggle>();
+            tg.group = group;
             img.gameObject.AddComponent<ToggleSound>().Sound = Eu_SoundEff.UI_Toggle;
             var cc = img.gameObject.AddComponent<ToggleColorChange>();
             cc.OnColor = Color.white;

@@ -1,5 +1,6 @@
-// Stand-in for Unity's UI components (Graphic, Image, Text, Selectable, Button, Toggle, Slider): only what the game, the host and the tests call.
+// Stand-in for Unity's UI components (Graphic, Image, Text, Selectable, Button, Toggle, ToggleGroup, Slider): only what the game, the host and the tests call.
 using System;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -70,6 +71,12 @@ namespace UnityEngine.UI
 
         [SerializeField] bool is_on;
         public ToggleEvent onValueChanged = new ToggleEvent();
+        public ToggleGroup group;
+
+        void Awake()
+        {
+            if (group != null) group.toggles.Add(this);
+        }
 
         /// <summary>Setting a new value fires onValueChanged.</summary>
         public bool isOn
@@ -80,14 +87,26 @@ namespace UnityEngine.UI
                 if (is_on == value) return;
                 is_on = value;
                 onValueChanged.Invoke(value);
+                if (value && group != null)
+                {
+                    foreach (Toggle other in group.toggles)
+                        if (other != this) other.isOn = false;
+                }
             }
         }
 
-        /// <summary>Flips isOn when active and interactable.</summary>
+        /// <summary>Flips isOn when active and interactable; the on toggle of a group stays on.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (Usable) isOn = !isOn;
+            if (Usable && !(is_on && group != null && !group.allowSwitchOff)) isOn = !isOn;
         }
+    }
+
+    /// <summary>At most one toggle of the group is on.</summary>
+    public class ToggleGroup : MonoBehaviour
+    {
+        public bool allowSwitchOff;
+        internal List<Toggle> toggles = new List<Toggle>();
     }
 
     /// <summary>Pressing and dragging set the value from the pointer's x across the slider's own rect.</summary>
