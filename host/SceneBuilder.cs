@@ -23,13 +23,13 @@ public static class SceneBuilder
         ("enemy02",    45, 0.9f,  -6.4f, 1, 1.2f, 1.2f, ""),
         ("enemy03",    30, 0.9f,  -2.0f, 1, 2.0f, 1.2f, "range"),
         ("enemy04",    30, 1.6f,  -6.6f, 1, 1.0f, 1.1f, "boom"),
-        ("enemy05",   400, 0.5f,  -6.0f, 4, 2.5f, 2.4f, "boss"),
+        ("enemy05",   400, 0.7f,  -6.0f, 4, 2.5f, 2.4f, "boss"),
         ("enemy06",    35, 1.0f,  -6.4f, 1, 1.2f, 1.2f, "invisible"),
         ("enemy07",    25, 1.9f,  -6.4f, 1, 1.0f, 1.0f, "light"),
         ("enemy08",    60, 0.8f,  -6.4f, 2, 1.5f, 1.5f, "split"),
         ("enemy08_1",  20, 1.2f,  -6.4f, 1, 1.2f, 0.9f, "light"),
         ("enemy09",    70, 0.7f,  -1.0f, 1, 2.5f, 1.4f, "range"),
-        ("enemy10",   120, 0.6f,  -6.4f, 3, 1.5f, 1.6f, ""),
+        ("enemy10",   120, 0.7f,  -6.4f, 3, 1.5f, 1.6f, ""),
     };
     #endregion
 
