@@ -101,8 +101,10 @@ public static class Program
         var rt = t as RectTransform;
         if (rt != null && GameLoader.Instance != null && GameLoader.Instance.UICanvas != null)
         {
-            Vector3 c = GameLoader.Instance.UICanvas.worldCamera.WorldToScreenPoint(t.position);
-            float w = rt.sizeDelta.x * t.lossyScale.x, h = rt.sizeDelta.y * t.lossyScale.y;
+            Camera ui = GameLoader.Instance.UICanvas.worldCamera;
+            Vector3 c = ui.WorldToScreenPoint(t.position);
+            float ppu = 360f / ui.orthographicSize;
+            float w = rt.sizeDelta.x * t.lossyScale.x * ppu, h = rt.sizeDelta.y * t.lossyScale.y * ppu;
             sb.Append(F(" [{0:0} {1:0} {2:0} {3:0}]", c.x - w / 2, c.y - h / 2, w, h));
         }
         else

@@ -1,8 +1,10 @@
 /*
  * Builds the game's scene and its prefabs as Unity would load them (DESIGN.md section 6): scene objects
  * are built inactive, wired, then activated so that Awake sees wired fields; prefabs sit under an
- * inactive "Prefabs" holder and never run. Sprites are blank placeholders with a size. UI world
- * coordinates are pixels from the screen centre (1280 x 720); the field camera shows 6.3 units up.
+ * inactive "Prefabs" holder and never run. Sprites are blank placeholders with a size. The field
+ * camera shows 6.3 units up; the UI camera has the same size, and the canvas is scaled so that its
+ * 1280 x 720 canvas pixels (from the screen centre) fill that view, as Unity's Screen Space - Camera
+ * canvas is.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -49,12 +51,13 @@ public static class SceneBuilder
         cam.AddComponent<CameraManager>();
         var ui_cam = Root("UICamera", roots, 0, 0, -10).AddComponent<Camera>();
         ui_cam.orthographic = true;
-        ui_cam.orthographicSize = 360;
+        ui_cam.orthographicSize = main_cam.orthographicSize;
         Root("EventSystem", roots).AddComponent<EventSystem>();
         var layer = Root("Layer", roots);
 
-        // The canvas (worldCamera: one UI world unit a pixel) is activated last, with its parts.
+        // The canvas (worldCamera: 720 canvas pixels fill its view) is activated last, with its parts.
         var canvas_rt = UI("Canvas", null, 0, 0, 1280, 720);
+        canvas_rt.localScale = Vector3.one * (2 * ui_cam.orthographicSize / 720);
         var canvas = canvas_rt.gameObject.AddComponent<Canvas>();
         canvas.worldCamera = ui_cam;
         var loader = Root("GameLoader", roots).AddComponent<GameLoader>();

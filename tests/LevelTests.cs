@@ -230,19 +230,17 @@ public class LevelTests : SceneTest
         ShootAll(20f);
         Assert.True(EnemyManager.IsAllEnemyDie);
 
-        // 3: the finger from the RockSpine slot to an enemy; it takes a click after its first pass.
+        // 3: the finger from the RockSpine slot to an enemy; it takes a click after its first pass,
+        // a few seconds on.
         string rock = Slot(Eu_SkillName.RockSpine);
         Assert.True(RunUntil(FingerShown, 5f));
         Assert.True(Near(At(rock), FingerAt()));
         Click(FingerAt());
         Run(0.1f);
         Assert.True(FingerShown());
-        for (int i = 0; i < 40 && FingerShown(); i++)
-        {
-            Run(5f);
-            Click(FingerAt());
-            Run(0.1f);
-        }
+        Run(4f);
+        Click(FingerAt());
+        Run(0.1f);
         Assert.False(FingerShown());
 
         for (int i = 0; i < 12 && !EnemyManager.IsAllEnemyDie; i++)
