@@ -51,8 +51,9 @@ public class MenuView : BaseView
                 SkillGrids[i].ShowLock();
             }
         }
-        // The slot that this stage opened is marked new.
-        if (stage > 0 && open_slots > ConfigManager.Instance.GetEquipSlotNumber(stage - 1))
+        // The slot that this stage opened is marked new while it is empty.
+        if (stage > 0 && open_slots > ConfigManager.Instance.GetEquipSlotNumber(stage - 1)
+            && PlayerData.Instance.GetPlayerData(Eu_PlayerData.EquipSkill1 + open_slots - 1) == (int)Eu_SkillName.None)
         {
             SkillGrids[open_slots - 1].ShowNewIcon();
         }

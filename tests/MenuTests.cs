@@ -116,6 +116,11 @@ public class MenuTests : SceneTest
         Assert.Equal((int)Eu_SkillName.None, Saved(Eu_PlayerData.EquipSkill1));
         Assert.False(IsActive(Grid(1) + "/Icon"));
         Assert.False(IsActive(laser + "/EquipIcon"));
+
+        // The slot that stage 3 opened shows no new mark beside a skill when the menu opens again.
+        Drag(Eu_SkillName.Tracer, Grid(3));
+        Restart();
+        Assert.False(IsActive(Grid(3) + "/NewIcon"));
     }
 
     [Fact]
