@@ -98,14 +98,9 @@ public static class Program
         }
         var sb = new StringBuilder();
         sb.Append(' ', depth * 2).Append(t.name);
-        var rt = t as RectTransform;
-        if (rt != null && GameLoader.Instance != null && GameLoader.Instance.UICanvas != null)
+        if (UnityStub.ScreenRect(t as RectTransform, out Vector2 c, out Vector2 size))
         {
-            Camera ui = GameLoader.Instance.UICanvas.worldCamera;
-            Vector3 c = ui.WorldToScreenPoint(t.position);
-            float ppu = 360f / ui.orthographicSize;
-            float w = rt.sizeDelta.x * t.lossyScale.x * ppu, h = rt.sizeDelta.y * t.lossyScale.y * ppu;
-            sb.Append(F(" [{0:0} {1:0} {2:0} {3:0}]", c.x - w / 2, c.y - h / 2, w, h));
+            sb.Append(F(" [{0:0} {1:0} {2:0} {3:0}]", c.x - size.x / 2, c.y - size.y / 2, size.x, size.y));
         }
         else
         {

@@ -41,6 +41,9 @@ namespace UnityEngine
             EventSystems.EventSystem.current = null;
         }
 
+        /// <summary>A UI rect on screen as the pointer sees it: centre and size in screen pixels.</summary>
+        public static bool ScreenRect(RectTransform rt, out Vector2 centre, out Vector2 size) { return EventSystems.EventSystem.ScreenRect(rt, out centre, out size); }
+
         /// <summary>The scene's root objects in order.</summary>
         public static IEnumerable<GameObject> Roots() { return Scene.roots.ToArray(); }
     }
