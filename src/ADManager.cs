@@ -185,7 +185,9 @@ public class ADManager
     public void HandleRewardBasedVideoClosed(object sender, System.EventArgs args)
     {
         
-        // Closing a Google ad requests the next one, so a video is queued for later calls.
+        // A close before the reward reports false; after it the slot is already empty. Closing
+        // requests the next ad, so a video is queued for later calls.
+        AdCallBack(false);
         GoogleADRequest();
     }
 

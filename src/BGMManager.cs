@@ -29,6 +29,7 @@ public class BGMManager : MonoBehaviour
     public void StopPlayFade(bool Mark=false)
     {
         StopAllCoroutines();
+        fadeing = false;
         if (!gameObject.activeSelf) {
             return;
         }
@@ -55,6 +56,7 @@ public class BGMManager : MonoBehaviour
     public void StartPlay()
     {
         StopAllCoroutines();
+        fadeing = false;
         audioSource.time = 0;
         audioSource.volume = PlayerData.Instance.GetPlayerData(Eu_PlayerData.MusicVolume) / 100f;
         gameObject.SetActive(true);

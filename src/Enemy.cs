@@ -440,8 +440,8 @@ public class Enemy : MonoBehaviour
 
 	void Flash(){
 
-		StopCoroutine (DoFlash());
-		StartCoroutine (DoFlash ());
+		StopCoroutine ("DoFlash");
+		StartCoroutine ("DoFlash");
 	}
 
 	IEnumerator DoFlash(){

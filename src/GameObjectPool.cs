@@ -103,6 +103,7 @@ public class GameObjectPool : MonoBehaviour
         }
 
         go.SetActive(false);
-        go.transform.SetParent(transform);
+        if (!NoReturn)
+            go.transform.SetParent(transform);
     }
 }

@@ -42,6 +42,7 @@ public class InputManager : MonoBehaviour
             Vector3 mousePosition = Input.mousePosition;
             mousePosition.z = 0;
             Vector3 worldpos = Camera.main.ScreenToWorldPoint(mousePosition);
+            worldpos.z = 0f;
             MouseUpAction(worldpos);
         }
     }

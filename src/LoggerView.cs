@@ -1,6 +1,6 @@
 /*
  * Copies every Unity log message into a UI text that other code reaches through a static Instance.
- * The handler is subscribed in Awake and removed in OnDisable.
+ * The handler is subscribed in OnEnable and removed in OnDisable.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,6 +13,10 @@ public class LoggerView : MonoBehaviour {
 	void Awake () {
 
 		Instance = this;
+	}
+
+	//启用时注册事件
+	void OnEnable () {
 		Application.logMessageReceived+=HandleLog;
 	}
 

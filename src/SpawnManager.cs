@@ -108,7 +108,7 @@ public class SpawnManager : MonoBehaviour {
 		//对生成的敌人进行排序
 		int max_index = int.MinValue;
 		int min_index = int.MaxValue;
-		int mid_index = 0;
+		int mid_index = can_spawn_id [0];
 		for (int i = 0; i < can_spawn_id.Length; i++) {
 			for (int j = 0; j < comparList.Length; j++) {
 				if (comparList [j] == can_spawn_id [i]) {

@@ -1,6 +1,6 @@
 /*
- * While the left mouse button is held, turns this object in the 2D plane to face the cursor's
- * world position.
+ * While the left mouse button is held, turns this object in the 2D plane so that its x axis faces
+ * the cursor's world position.
  */
 using UnityEngine;
 
@@ -13,9 +13,9 @@ public class TestBow : MonoBehaviour {
             v3.z = 0;
             Vector3 v33 = Camera.main.ScreenToWorldPoint(v3);
             v33.z = 0;
-            transform.LookAt(v33);
-            // Only the z rotation is kept, which drops the x and y tilt from LookAt.
-            transform.eulerAngles = new Vector3(0, 0, transform.eulerAngles.z);
+            v33 -= transform.position;
+            // Only the z rotation is set: the object's x axis points at the cursor.
+            transform.eulerAngles = new Vector3(0, 0, Mathf.Atan2(v33.y, v33.x) * Mathf.Rad2Deg);
         }
     }
 }

@@ -24,7 +24,7 @@ public static class ViewManager {
         System.Action act = () => { if (view_list.TryGetValue(open, out BaseCtrl view_ctrl)) { view_ctrl.Open(); } };
         if (view_list.TryGetValue(close, out BaseCtrl close_ctrl)) {
             if (invokeTime == 0.0f) {
-                close_ctrl.Close(null,0,0.6f);
+                close_ctrl.Close(null,0,selfDestroyTime);
                 act();
             }
             else {

@@ -78,11 +78,15 @@ public class LevelTests : SceneTest
         Enemy e = Spawn("enemy02", 2, 2f);
         Vector3 target = e.transform.position;
         int coins = Saved(Eu_PlayerData.PalyerCoin);
+        Transform bow = new GameObject("TestBow").AddComponent<TestBow>().transform;
 
         Press(AtWorld(target));
         Run(0.1f);
         float angle = Mathf.Atan2(target.y - TowerPos.y, target.x - TowerPos.x) * Mathf.Rad2Deg;
         Assert.InRange((Find("Tower").transform.eulerAngles.z - angle + 540f) % 360f - 180f, -1f, 1f);
+        // The debug bow at the origin turns its x axis to the held pointer as well.
+        angle = Mathf.Atan2(target.y, target.x) * Mathf.Rad2Deg;
+        Assert.InRange((bow.eulerAngles.z - angle + 540f) % 360f - 180f, -1f, 1f);
         Assert.NotEmpty(Active("normal_bullet"));
 
         Assert.True(RunUntil(() => e.HP < e.Max_HP, 1f));

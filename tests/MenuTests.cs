@@ -176,5 +176,11 @@ public class MenuTests : SceneTest
         Assert.True(IsActive(Menu + "TipsView"));
         Run(0.5f);
         Assert.Equal(4 * ad_coin, Saved(Eu_PlayerData.PalyerCoin));
+
+        // Google's next ad, closed before its reward, answers false.
+        bool? rewarded = null;
+        Assert.True(ADManager.Instance.ShowAd(r => rewarded = r));
+        ADManager.Instance.HandleRewardBasedVideoClosed(null, System.EventArgs.Empty);
+        Assert.False(rewarded);
     }
 }

@@ -68,6 +68,14 @@ public class SettingsTests : SceneTest
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Find("Canvas/CfgView"));
         Assert.True(IsActive("Canvas/MenuView/ShowPart"));
+
+        // A fade-in stopped halfway leaves later volume changes in force.
+        BGMManager.Instance.StartPlayFade(0);
+        UnityStub.Frame();
+        BGMManager.Instance.StopPlayFade();
+        Run(0.5f);
+        BGMManager.Instance.VolumeChange(0.3f);
+        Assert.Equal(0.3f, Audio("BGMManager").volume, 3);
     }
 
     [Fact]
