@@ -107,6 +107,8 @@ public class CfgView : BaseView
         bool d1 = di == 0;
         DToggle[0].isOn = d1;
         DToggle[1].isOn = !d1;
+        DToggle[0].onValueChanged.RemoveListener(OnToggleChangeA);
+        DToggle[1].onValueChanged.RemoveListener(OnToggleChangeB);
         DToggle[0].onValueChanged.AddListener(OnToggleChangeA);
         DToggle[1].onValueChanged.AddListener(OnToggleChangeB);
     }

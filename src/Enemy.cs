@@ -272,8 +272,7 @@ public class Enemy : MonoBehaviour
 				Enemy en = SpawnManager.Instance.SpawnExternal ("enemy08_1", layer, 0.5f, transform.position.x);
 				en.NoCoin = true;
 				en = SpawnManager.Instance.SpawnExternal ("enemy08_1", layer, -0.5f, transform.position.x);
-				// Set explicitly because a pooled enemy keeps NoCoin from its last use.
-				en.NoCoin = false;
+				en.NoCoin = true;
 			}
 
 
