@@ -1,5 +1,5 @@
 /*
- * Builds the game's scene and its prefabs as Unity would load them (DESIGN.md section 6): scene objects
+ * Builds the game's scene and its prefabs as Unity would load them: scene objects
  * are built inactive, wired, then activated so that Awake sees wired fields; prefabs sit under an
  * inactive "Prefabs" holder and never run. Sprites are blank placeholders with a size. The field
  * camera shows 6.3 units up; the UI camera has the same size, and the canvas is scaled so that its

@@ -1,5 +1,5 @@
 /*
- * A level's jobs through the scene: starting one, shooting, the enemies against the wall, drops,
+ * A level through the scene: starting one, shooting, the enemies against the wall, drops,
  * the win, the tutorial and the debug keys.
  */
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 /*
- * The menu's jobs through the scene: boot, upgrades, equipping by drag, the enemy preview and the
+ * The menu through the scene: boot, upgrades, equipping by drag, the enemy preview and the
  * rewarded ad.
  */
 using UnityEngine;

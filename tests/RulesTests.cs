@@ -1,5 +1,5 @@
 /*
- * The rules that the jobs rest on, tested without the host: upgrades, equip slots, change
+ * The rules that the game rests on, tested without the host: upgrades, equip slots, change
  * notices, unlocks, coins, wall HP, winning a stage, and how EnemyManager finds, hits and slows
  * enemies. Enemies are built in code with only the children Enemy looks up.
  */
