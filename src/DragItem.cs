@@ -75,9 +75,8 @@ public class DragItem : MonoBehaviour
             RectTransformUtility.ScreenPointToLocalPointInRectangle(canvas.transform as RectTransform, Input.mousePosition, canvas.worldCamera, out position);
             transform.localPosition = position;
 
-            Vector2 mousePoint = Input.mousePosition;
             PointerEventData pointerEventData = new PointerEventData(EventSystem.current);
-            pointerEventData.position = new Vector2(mousePoint.x, mousePoint.y);
+            pointerEventData.position = Input.mousePosition;
 
             List<RaycastResult> results = new List<RaycastResult>();
             EventSystem.current.RaycastAll(pointerEventData, results);

@@ -24,7 +24,7 @@ public class GameLoader : MonoBehaviour
     /// </summary>
     private List<SkillItem> dropItemList;
     public int TestState;
-    private int count = new int();
+    private int count;
 
     private void Awake()
     {

@@ -49,9 +49,8 @@ public class InputManager : MonoBehaviour
 
     public bool IsPointerOverUIObject()
     {
-        Vector2 tap = (Vector2)Input.mousePosition;
         PointerEventData pointerData = new PointerEventData(EventSystem.current);
-        pointerData.position = new Vector2(tap.x, tap.y);
+        pointerData.position = Input.mousePosition;
 
         List<RaycastResult> results = new List<RaycastResult>();
 

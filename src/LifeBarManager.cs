@@ -67,9 +67,7 @@ public class LifeBarManager : MonoBehaviour
 
     public LifeBar GetLifeBar()
     {
-        LifeBar lifeBar = SpawnLifeBar();
-
-        return lifeBar;
+        return SpawnLifeBar();
     }
 
     #region 手掌动作

@@ -12,8 +12,7 @@ public class SkillGrid : MonoBehaviour {
     #endregion
     #region 回调
     void Awake() {
-        var ok = GetComponent<Button>();
-        ok.onClick.AddListener(OnClick);
+        GetComponent<Button>().onClick.AddListener(OnClick);
     }
     #endregion
     #region 方法

@@ -132,8 +132,7 @@ public class SoundManager : MonoBehaviour
         // follows enum order.
         for (int i = 1; i < (int)Eu_SoundEff.max; i++)
         {
-            EAPair AP;
-            AP = new EAPair();
+            EAPair AP = new EAPair();
             AP.Key = (Eu_SoundEff)i;
 
             foreach(EAPair eap in EAP)

@@ -523,18 +523,14 @@ public class Tower : MonoBehaviour
 
     public Vector3 MousePointToWorld(Vector3 target)
     {
-        Vector3 v = Vector3.zero;
-        float scale = 0;
-
         float way = Mathf.Abs(this.transform.position.x);
         float move_x = way + target.x;
         float x_2_y_2 = move_x * move_x + target.y * target.y;
         //用相似三角形求的比例
-        scale = 20f / Mathf.Sqrt(x_2_y_2);
+        float scale = 20f / Mathf.Sqrt(x_2_y_2);
 
 
-        v = new Vector3(scale * move_x - way, scale * target.y, -1f);
-        return v;
+        return new Vector3(scale * move_x - way, scale * target.y, -1f);
     }
 
 }

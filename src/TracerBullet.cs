@@ -84,7 +84,6 @@ public class TracerBullet : Bullet_Base
 
     void LookAt2D2(Vector3 target)
     {
-        float y = Z;
         Vector3 v3 = target - transform.position;
         v3.Normalize();
         // Vector3.Angle is unsigned from 0 to 180, and the sign comes from y. A target up and to

@@ -32,11 +32,9 @@ public class UpgradeItem : MonoBehaviour
     {
         motherView = View;
         data = p_data;
-        string str = data.ToString();
         // For example, FireLevel becomes "Fire" and then Eu_SkillName.Fire, so the names in both
         // enums must stay paired.
-        string str2 = str.Replace("Level", string.Empty);
-        s_name = ConfigManager.Instance.StringToEnum<Eu_SkillName>(str2);
+        s_name = ConfigManager.Instance.StringToEnum<Eu_SkillName>(data.ToString().Replace("Level", string.Empty));
         int e = (int)p_data;
         // Keys 8 to 17 run from FireLevel to ArcaneWallLevel. Other keys skip the unlock check and
         // never show the equip marker.

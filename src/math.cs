@@ -48,10 +48,7 @@ public class math : MonoBehaviour {
 		// Example: 11 skills at 200 give 2200 / 6.105 ≈ 360.4.
 		float t3 = (OneSkillCoin*skillNumber) /  t1;
 
-		float t4 = (float)state / statePLun;
-
-
-		int t5 = (int)t4;
+		int t5 = state / statePLun;
 
 
 		// With state 7 and statePLun 5, t5 is 1, so the value takes two ×1.1 steps.
