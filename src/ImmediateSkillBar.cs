@@ -1,5 +1,5 @@
 /*
- * Sets each skill bar slot to an immediate-fire skill, with slot i getting enum value i+1.
+ * Sets each skill bar slot to an immediate-fire skill, slot i getting the i-th skill from Fire.
  */
 using UnityEngine;
 
@@ -7,7 +7,7 @@ public class ImmediateSkillBar : SkillBar {
 
 	internal override void InitCallBack (int i, SkillBarItem si)
 	{
-		si.SetSkillName ((Eu_SkillName)(i+1), Eu_SkillFireType.Immediate);
+		si.SetSkillName (Eu_SkillName.Fire + i, Eu_SkillFireType.Immediate);
 		item_list [i] = si;
 	}
 }

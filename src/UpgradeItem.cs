@@ -35,10 +35,9 @@ public class UpgradeItem : MonoBehaviour
         // For example, FireLevel becomes "Fire" and then Eu_SkillName.Fire, so the names in both
         // enums must stay paired.
         s_name = ConfigManager.Instance.StringToEnum<Eu_SkillName>(data.ToString().Replace("Level", string.Empty));
-        int e = (int)p_data;
-        // Keys 8 to 17 run from FireLevel to ArcaneWallLevel. Other keys skip the unlock check and
-        // never show the equip marker.
-        if (e >= 8 && e <= 17)
+        // Keys from FireLevel to ArcaneWallLevel are checked for unlock. Other keys skip the unlock
+        // check and never show the equip marker.
+        if (p_data >= Eu_PlayerData.FireLevel && p_data <= Eu_PlayerData.ArcaneWallLevel)
         {
             if (!GameLoader.Instance.IsSkillUnlock(s_name))
             {
@@ -123,10 +122,8 @@ public class UpgradeItem : MonoBehaviour
         // A skill that is already equipped cannot be dragged again.
         if (EquipIcon.gameObject.activeSelf)
             return;
-        int ii = (int)s_name;
-        // Values 1 to 10 run from Fire to ArcaneWall, so Arrow, WallHP and CanEquipSkill are never
-        // dragged.
-        if (ii>=1&&ii<11)
+        // Only Fire to ArcaneWall can be dragged, so Arrow, WallHP and CanEquipSkill never are.
+        if (s_name >= Eu_SkillName.Fire && s_name <= Eu_SkillName.ArcaneWall)
         {
             SoundManager.Instance.PlayClip(Eu_SoundEff.UI_IconClick);
             GameObjectPool.Instance.GetObject("drag_item").GetComponent<DragItem>().Init(s_name);
