@@ -33,7 +33,7 @@ public class ADManager
         OneWaySDK.configure("YOUR_ONEWAY_PUBLISH_ID", "YOUR_ONEWAY_PUBLISH_ID");
         // Handlers are attached before the rewarded ad is loaded, so the load's events already
         // have listeners.
-        OneHandler();
+        OneWayHandler();
         OneWaySDK.initRewardedAd();
         Debug.Log("O");
 
@@ -144,7 +144,7 @@ public class ADManager
             
         };
     }
-    void OneHandler()
+    void OneWayHandler()
     {
         OneWaySDK.onRewardedAdCloseEvent += (tag, state) => {
             // A closed OneWay ad is always reported as rewarded, whatever its close state.

@@ -103,10 +103,10 @@ public class CfgView : BaseView
 
         VolumeText.gameObject.SetActive(false);
 
-        int di=PlayerData.Instance.GetPlayerData(Eu_PlayerData.Difficulty);
-        bool d1 = di == 0;
-        DToggle[0].isOn = d1;
-        DToggle[1].isOn = !d1;
+        int difficulty=PlayerData.Instance.GetPlayerData(Eu_PlayerData.Difficulty);
+        bool is_easy = difficulty == 0;
+        DToggle[0].isOn = is_easy;
+        DToggle[1].isOn = !is_easy;
         DToggle[0].onValueChanged.RemoveListener(OnToggleChangeA);
         DToggle[1].onValueChanged.RemoveListener(OnToggleChangeB);
         DToggle[0].onValueChanged.AddListener(OnToggleChangeA);

@@ -281,16 +281,16 @@ public class Enemy : MonoBehaviour
 		if(!NoCoin)
 			PlayerData.Instance.GetCoinWhenEnemyDie();
 
-		string eff_ = "die_eff";
+		string eff_name = "die_eff";
 
 		if (IsBoom) {
 
-			eff_ = "boom_eff";
+			eff_name = "boom_eff";
 			// Example: Max_HP 150 passes 15 by integer division, with a radius of 3.5.
 			EnemyManager.BoomEnemy (transform.position, 3.5f, Max_HP / 10);
 		}
 
-		EffBase ef = GameObjectPool.Instance.GetObject (eff_).GetComponent<EffBase> ();
+		EffBase ef = GameObjectPool.Instance.GetObject (eff_name).GetComponent<EffBase> ();
 		ef.transform.position = transform.position;
 		ef.Init ();
 
@@ -421,9 +421,9 @@ public class Enemy : MonoBehaviour
 
 		// Both speeds become 2 - speed, replacing MoveSpeed rather than scaling it; for example,
 		// 1.5 gives 0.5.
-		float t2 = 2 - speed;
-		ani.speed = t2;
-		MoveSpeed = t2;
+		float slow_speed = 2 - speed;
+		ani.speed = slow_speed;
+		MoveSpeed = slow_speed;
 	}
 
 	public void RecoverFromSlowDown()

@@ -54,10 +54,10 @@ public class SkillAttr
             // 0.2 = 5.
             var first_level = (first.Max / first.Value - 1.0f) / first.Increase;
             var second = list[1];
-            var secnd_level = (second.Max / second.Value - 1.0f) / second.Increase;
+            var second_level = (second.Max / second.Value - 1.0f) / second.Increase;
             var level = first_level;
-            if (secnd_level > first_level)
-                level = secnd_level;
+            if (second_level > first_level)
+                level = second_level;
             // A fractional level is rounded up so the cap is really reached, e.g. 5.2 becomes 6.
             if (level - (int)level == 0)
                 MaxLevel = (int)level;
@@ -118,27 +118,27 @@ public class SkillAttr
         // is_max uses the raw stored level, without the default-level adjustment that GetParam
         // applies to the second parameter.
         is_max = (MaxLevel != 0 && level >= MaxLevel);
-        string[] str_list1 = new string[2];
-        string[] str_list2 = new string[2];
+        string[] texts = new string[2];
+        string[] labels = new string[2];
         var config = ConfigManager.Instance;
         // Damage and Duration are the default labels, and the branches below replace them for
         // specific skills.
-        str_list2[0] = config.GetLanguageText(Eu_Text.Damage, language);
-        str_list2[1] = config.GetLanguageText(Eu_Text.Duration, language);
+        labels[0] = config.GetLanguageText(Eu_Text.Damage, language);
+        labels[1] = config.GetLanguageText(Eu_Text.Duration, language);
         if (data == Eu_PlayerData.ArrowLevel)
         {
-            str_list2[0] = config.GetLanguageText(Eu_Text.NormalAttackDamage, language);
-            str_list2[1] = config.GetLanguageText(Eu_Text.AttackSpeed, language);
+            labels[0] = config.GetLanguageText(Eu_Text.NormalAttackDamage, language);
+            labels[1] = config.GetLanguageText(Eu_Text.AttackSpeed, language);
         }
         else if (data == Eu_PlayerData.TracerLevel)
-            str_list2[1] = config.GetLanguageText(Eu_Text.NumberOfBullets, language);
+            labels[1] = config.GetLanguageText(Eu_Text.NumberOfBullets, language);
         else if (data == Eu_PlayerData.RockSpineLevel || data == Eu_PlayerData.ForceSweepLevel || 
             data == Eu_PlayerData.BladeStomeLevel || data == Eu_PlayerData.ArcaneWallLevel)
-            str_list2[1] = config.GetLanguageText(Eu_Text.Range, language);
+            labels[1] = config.GetLanguageText(Eu_Text.Range, language);
         else if (data == Eu_PlayerData.SlowDownLevel)
         {
-            str_list2[0] = config.GetLanguageText(Eu_Text.DecelerationEffect, language);
-            str_list2[1] = config.GetLanguageText(Eu_Text.Range, language);
+            labels[0] = config.GetLanguageText(Eu_Text.DecelerationEffect, language);
+            labels[1] = config.GetLanguageText(Eu_Text.Range, language);
         }
 
         for (int i = 0; i < list.Length; i++)
@@ -149,17 +149,17 @@ public class SkillAttr
             // which shows "MAX".
             float v = p.Increase * (level - PlayerData.Instance.GetDefaultSkillValue(data));
             float value = p.Value * (v + 1.0f);
-            string sss = string.Empty;
+            string increase_text = string.Empty;
             if (p.Max != 0.0f && value >= p.Max)
-                sss = "MAX";
+                increase_text = "MAX";
             else
-                sss = string.Format("+{0}%", (int)(v * 100.0f));
-            str_list1[i] = string.Format("{0} {1}", str_list2[i], sss);
+                increase_text = string.Format("+{0}%", (int)(v * 100.0f));
+            texts[i] = string.Format("{0} {1}", labels[i], increase_text);
         }
         // 如果是水晶牆的話第一個字串要是空的
         if (data == Eu_PlayerData.ArcaneWallLevel)
-            str_list1[0] = string.Empty;
-        return str_list1;
+            texts[0] = string.Empty;
+        return texts;
     }
 
     /// <summary>

@@ -304,22 +304,22 @@ public class SpawnManager : MonoBehaviour {
 
 	}
 
-	Enemy SetEnemy (string prefab_name, int layer, float offfset = 0f) {
-		return SpawnExternal (prefab_name, layer, offfset);
+	Enemy SetEnemy (string prefab_name, int layer, float y_offset = 0f) {
+		return SpawnExternal (prefab_name, layer, y_offset);
 	}
 
-	public Enemy SpawnExternal (string prefab_name, int layer, float offfset = 0f, float x = 0f) {
-		if (offfset > 0) {
-			offfset = offset;
-		} else if (offfset < 0) {
-			offfset = -offset;
+	public Enemy SpawnExternal (string prefab_name, int layer, float y_offset = 0f, float x = 0f) {
+		if (y_offset > 0) {
+			y_offset = offset;
+		} else if (y_offset < 0) {
+			y_offset = -offset;
 		}
 		order_list [layer]--;
 		bool create;
 		GameObject go = GameObjectPool.Instance.GetObject (prefab_name, out create);
 		Enemy en = go.GetComponent<Enemy> ();
 		en.Init ();
-		if (offfset < 0) {
+		if (y_offset < 0) {
 			en.SetSpriteLayer (layer - 1, -1);
 		} else {
 			en.SetSpriteLayer (layer, order_list [layer]);
@@ -328,7 +328,7 @@ public class SpawnManager : MonoBehaviour {
 		if (x != 0) {
 			v3.x = x;
 		}
-		v3.y -= (en.Bottom.transform.localPosition.y + offfset);
+		v3.y -= (en.Bottom.transform.localPosition.y + y_offset);
 			go.transform.position = v3;
 		go.transform.parent = GameLoader.Instance.Layer;
 		return en;

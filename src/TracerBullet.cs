@@ -49,7 +49,7 @@ public class TracerBullet : Bullet_Base
         Enemy en = EnemyManager.GetRandomEnemy();
         if (en != null)
         {
-            LookAt2D2(en.transform.position);
+            LookAt2D(en.transform.position);
         }
         else
         {
@@ -82,7 +82,7 @@ public class TracerBullet : Bullet_Base
         transform.Translate(MoveSpeed * Time.deltaTime * Vector3.right);
     }
 
-    void LookAt2D2(Vector3 target)
+    void LookAt2D(Vector3 target)
     {
         Vector3 v3 = target - transform.position;
         v3.Normalize();

@@ -26,48 +26,48 @@ public class math : MonoBehaviour {
 	int GetCoinByStatePLun(int state,int skillNumber,int statePLun){
 
 
-		float t1 = 0;
-		float t2 = 1;
+		float growth_sum = 0;
+		float growth = 1;
 
-		// t1 sums 1.1^i for i below statePLun; for 5 that is about 6.105.
+		// growth_sum sums 1.1^i for i below statePLun; for 5 that is about 6.105.
 		for (int i = 0; i < statePLun; i++) {
 
 			for (int j = 0; j < i; j++) {
 
-				t2 *= 1.1f;
+				growth *= 1.1f;
 			}
 
-			t1 += t2;
+			growth_sum += growth;
 
-			t2 = 1;
+			growth = 1;
 		}
 
 
 
 
 		// Example: 11 skills at 200 give 2200 / 6.105 ≈ 360.4.
-		float t3 = (OneSkillCoin*skillNumber) /  t1;
+		float coin = (OneSkillCoin*skillNumber) /  growth_sum;
 
-		int t5 = state / statePLun;
+		int rounds = state / statePLun;
 
 
-		// With state 7 and statePLun 5, t5 is 1, so the value takes two ×1.1 steps.
-		for (int i = 0; i < state - (statePLun*t5); i++) {
+		// With state 7 and statePLun 5, rounds is 1, so the value takes two ×1.1 steps.
+		for (int i = 0; i < state - (statePLun*rounds); i++) {
 			
-			t3 *= 1.1f;
+			coin *= 1.1f;
 		}
 
 
-		// Integer arithmetic: when t5 is 1 this adds 600 × 11 / 5 = 1320.
-		t3 += t5 * SkillUpgradeIn*11 / statePLun;
+		// Integer arithmetic: when rounds is 1 this adds 600 × 11 / 5 = 1320.
+		coin += rounds * SkillUpgradeIn*11 / statePLun;
 
-		int t6 = (int)t3;
+		int result = (int)coin;
 
 
-		if(t3 - t6 >= 0.5f)
-			t6++;
+		if(coin - result >= 0.5f)
+			result++;
 
-		return t6;
+		return result;
 	}
 
 
