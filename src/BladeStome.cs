@@ -58,10 +58,10 @@ public class BladeStome : MonoBehaviour
         }
     }
     void OnMouseDown(Vector3 v3) {
-        float stemsize = EnemyManager.BladeStomeRange-0.2f;
+        float range = EnemyManager.BladeStomeRange-0.2f;
 
-        float pMaxX = 11.3f - stemsize;
-        float pMinX = -7.9f +stemsize;
+        float pMaxX = 11.3f - range;
+        float pMinX = -7.9f +range;
         if (v3.x > pMaxX)
         {
             v3.x = pMaxX;

@@ -12,7 +12,7 @@ public class CameraManager : MonoBehaviour
     private float CurrentSize;
     private float Speed;
 
-    float dir=0.6f;
+    float zoom_distance=0.6f;
     void Awake()
     {
         Instance = this;
@@ -20,7 +20,7 @@ public class CameraManager : MonoBehaviour
     }
 
     public void Zoom(int value, float time){
-        Speed = dir / time;
+        Speed = zoom_distance / time;
         if (value < 0)
         {
             Speed *= -1;

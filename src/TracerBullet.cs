@@ -29,11 +29,11 @@ public class TracerBullet : Bullet_Base
     IEnumerator Life()
     {
         float life_time = 0;
-        float pos = 4f;
+        float drift_range = 4f;
         Vector3 v3 = Vector3.zero;
         // The drift target lies in a square up to 4 units off in both x and y.
-        v3.x = Random.Range(-pos, pos) + transform.position.x;
-        v3.y = Random.Range(-pos, pos) + transform.position.y;
+        v3.x = Random.Range(-drift_range, drift_range) + transform.position.x;
+        v3.y = Random.Range(-drift_range, drift_range) + transform.position.y;
         while (true)
         {
             life_time += Time.deltaTime;
